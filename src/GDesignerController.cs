@@ -78,11 +78,12 @@ public class GDesignerController : ControllerComponent
 							_walkTimer = _sittingPause + Random.Range(0.0f, _sittingPause);
 							var teamIdeas = GetComponent<CharacterComponent>().GetTeam().GetComponent<IdeaHolderComponent>();
 							var ideaHolderComponent = GetComponent<IdeaHolderComponent>();
-							// Each idea is handed to the team; the designer's own slots are not
-							// cleared here.
+							// Each idea the team has room for is handed over and leaves the
+							// designer's slots.
 							foreach (var idea in ideaHolderComponent.GetAllIdeas())
 							{
-								teamIdeas.AddIdea(idea);
+								if (teamIdeas.AddIdea(idea))
+									ideaHolderComponent.RemoveIdea(idea);
 							}
 						}
 					}
