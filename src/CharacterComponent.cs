@@ -55,9 +55,9 @@ public class CharacterComponent : MonoBehaviour
         _render.SetAnimRatio(GetComponent<MovementComponent>().direction.magnitude < 0.1f ? 0 : 1, true);
     }
 
-    public void SteelIdea(Idea idea)
+    public bool SteelIdea(Idea idea)
     {
-        _ideaHolder.AddIdea(idea);
+        return _ideaHolder.AddIdea(idea);
     }
 
     public void SetTurns(sbyte movementTurn, sbyte eyeTurn)

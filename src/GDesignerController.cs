@@ -119,7 +119,9 @@ public class GDesignerController : ControllerComponent
 				var idea = _theftTarget.GetRandomIdea();
 				if(idea)
 				{
-					controlledObject.SteelIdea(idea);
+					// A designer with no room left puts the idea back on the table.
+					if (!controlledObject.SteelIdea(idea))
+						_theftTarget.GetComponent<IdeaHolderComponent>().AddIdea(idea);
 					_theftTimer = _theftCooldown+Random.Range(0.0f,_theftCooldown);	
 				}
 				_theftTarget = null;

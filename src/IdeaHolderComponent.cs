@@ -117,9 +117,12 @@ public class IdeaHolderComponent : MonoBehaviour
     
     internal void RemoveIdea()
     {
-        // Destroys the first idea in grid order but does not clear its slot or change ideasCount.
+        // Destroys the first idea in grid order and clears its slot.
         var item = _ideasSlots.Cast<Idea>().FirstOrDefault(i => i != null);
         if (item != null)
+        {
+            RemoveIdea(item);
             Destroy(item.gameObject);
+        }
     }
 }

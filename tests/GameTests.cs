@@ -202,6 +202,23 @@ public class GameTests
     }
 
     [Fact]
+    public void DesignerWithNoRoomLeavesTheIdeaOnTheTable()
+    {
+        var home = Point(0, 0);
+        Point(4, 0, home);
+        var target = Table(new Vector3(4, 1, 0));
+        var designer = Character(new Vector3(), Table(new Vector3(0, 1, 0)));
+        for (int i = 0; i < 6; i++)
+            designer.GetComponent<IdeaHolderComponent>().CreateIdea(false);
+        var idea = target.GetComponent<IdeaHolderComponent>().CreateIdea(false);
+        designer.AddComponent<GDesignerController>();
+        Run(12);
+
+        Assert.Equal(6, Ideas(designer.transform));
+        Assert.Contains(idea, target.GetComponent<IdeaHolderComponent>().GetAllIdeas());
+    }
+
+    [Fact]
     public void StoppedDesignerStandsUntilItGetsItsActionsBack()
     {
         var home = Point(0, 0);
