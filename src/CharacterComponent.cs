@@ -55,7 +55,7 @@ public class CharacterComponent : MonoBehaviour
         _render.SetAnimRatio(GetComponent<MovementComponent>().direction.magnitude < 0.1f ? 0 : 1, true);
     }
 
-    public bool SteelIdea(Idea idea)
+    public bool StealIdea(Idea idea)
     {
         return _ideaHolder.AddIdea(idea);
     }

@@ -120,7 +120,7 @@ public class GDesignerController : ControllerComponent
 				if(idea)
 				{
 					// A designer with no room left puts the idea back on the table.
-					if (!controlledObject.SteelIdea(idea))
+					if (!controlledObject.StealIdea(idea))
 						_theftTarget.GetComponent<IdeaHolderComponent>().AddIdea(idea);
 					_theftTimer = _theftCooldown+Random.Range(0.0f,_theftCooldown);	
 				}
