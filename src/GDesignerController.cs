@@ -21,7 +21,7 @@ public class GDesignerController : ControllerComponent
 	private NavPoint _aim;
 	private List<NavPoint> _path;
 	private Chair _chair;
-	private bool _aimToSeet;
+	private bool _aimToSeat;
 	
 
 	
@@ -69,7 +69,7 @@ public class GDesignerController : ControllerComponent
 
 						_walkTimer = _walkPause + Random.Range(0.0f, _walkPause / 2);
 
-						if (_aimToSeet)
+						if (_aimToSeat)
 						{
 							// Snaps onto the chair, because the path ends at the nav point nearest
 							// the chair, not at the chair itself.
@@ -137,28 +137,28 @@ public class GDesignerController : ControllerComponent
 				if (_chair = GetComponent<CharacterComponent>().GetTeam().GetFreeChair())
 				{
 					aim = NearestNavPoint(_chair.transform);
-					_aimToSeet = true;
+					_aimToSeat = true;
 				}
 				else if (_theftTimer<=0)
 				{
 					aim = RandomTeamTable(out _theftTarget);
-					_aimToSeet = false;
+					_aimToSeat = false;
 				}
 				else
 				{
 					aim = NavMaster.instance.GetRandomPoint();
-					_aimToSeet = false;
+					_aimToSeat = false;
 				}
 			}
 			else if (_theftTimer<=0)
 			{
 				aim = RandomTeamTable(out _theftTarget);
-				_aimToSeet = false;
+				_aimToSeat = false;
 			}
 			else
 			{
 				aim = NavMaster.instance.GetRandomPoint();
-				_aimToSeet = false;
+				_aimToSeat = false;
 			}
 
 			// The path starts at the nav point nearest the character, so the first leg is a

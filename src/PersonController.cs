@@ -16,7 +16,7 @@ public class PersonController : ControllerComponent
 	private NavPoint _aim;
 	private List<NavPoint> _path;
 	private Chair _chair;
-	private bool _aimToSeet;
+	private bool _aimToSeat;
 
 	private void Awake()
 	{
@@ -59,7 +59,7 @@ public class PersonController : ControllerComponent
 
 						_walkTimer = _walkPause + Random.Range(0.0f, _walkPause / 2);
 
-						if (_aimToSeet)
+						if (_aimToSeat)
 						{
 							// The character snaps from the nearest nav point onto the chair and
 							// then sits for 25 to 50 seconds.
@@ -99,18 +99,18 @@ public class PersonController : ControllerComponent
 				if (_chair = GetComponent<CharacterComponent>().GetTeam().GetFreeChair())
 				{
 					aim = NearestNavPoint(_chair.transform);
-					_aimToSeet = true;
+					_aimToSeat = true;
 				}
 				else
 				{
 					aim = NavMaster.instance.GetRandomPoint();
-					_aimToSeet = false;
+					_aimToSeat = false;
 				}
 			}
 			else
 			{
 				aim = NavMaster.instance.GetRandomPoint();
-				_aimToSeet = false;
+				_aimToSeat = false;
 			}
 
 			_aim = NearestNavPoint(transform);
