@@ -49,10 +49,10 @@ public class CharacterRenderComponent : SimpleRenderComponent
         // At 18 radians per second one sway cycle lasts about 0.35 s.
         float animVal = animSpeed * _animTime;
         // Tilts up to 10 degrees; the sign of the ratio sets the direction of the tilt.
-        _body.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -_playbackRatio * Mathf.Sin(animVal) * 10));
+        _body.localRotation = Quaternion.Euler(new Vector3(0, 0, -_playbackRatio * Mathf.Sin(animVal) * 10));
         // The offset is added to the position each frame rather than set, so the height drifts
         // until SetAnimRatio resets it on a change of state.
-        _body.transform.localPosition += new Vector3(0, Mathf.Abs(_playbackRatio) * Mathf.Sin(animVal) * 0.025f, 0);
+        _body.localPosition += new Vector3(0, Mathf.Abs(_playbackRatio) * Mathf.Sin(animVal) * 0.025f, 0);
     }
 
     public void SetAnimRatio(float ratio, bool playbackFromStart = false)

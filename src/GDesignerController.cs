@@ -173,17 +173,17 @@ public class GDesignerController : ControllerComponent
 		_theftTimer -= Time.deltaTime;
 	}
 
-	private NavPoint NearestNavPoint(Transform @from)
+	private NavPoint NearestNavPoint(Transform from)
 	{
 		var points = FindObjectsOfType<NavPoint>();
 		// Needs at least one NavPoint in the scene.
 		var aim = points[0];
-		float distance = Vector2.Distance(@from.position, aim.transform.position);
+		float distance = Vector2.Distance(from.position, aim.transform.position);
 
 		for (int i = 1; i < points.Length; i++)
 		{
 			var point = points[i];
-			var dist = Vector2.Distance(@from.position, point.transform.position);
+			var dist = Vector2.Distance(from.position, point.transform.position);
 
 			if (dist < distance)
 			{
@@ -209,15 +209,14 @@ public class GDesignerController : ControllerComponent
 		// Needs at least one team other than the designer's own.
 		var pointList = points.Where(t => t != GetComponent<CharacterComponent>().GetTeam()).ToList();
 		tp = pointList[Random.Range(0, pointList.Count)];
-		var nearestToTable = GetNearestToTable(tp);
-		return nearestToTable;
+		return GetNearestToTable(tp);
 	}
 
 	private NavPoint GetNearestToTable(Teampoint tp)
 	{
-		var pointss = FindObjectsOfType<NavPoint>();
+		var navPoints = FindObjectsOfType<NavPoint>();
 		// Only nav points within 1.4 units of the table count; at least one has to exist.
-		var pointList = pointss.Where(navPoint =>
+		var pointList = navPoints.Where(navPoint =>
 			                              Vector2.Distance(tp.transform.position, navPoint.transform.position) < 1.4f)
 		                       .ToList();
 		return pointList[Random.Range(0, pointList.Count)];
